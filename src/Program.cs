@@ -13,7 +13,7 @@ internal class Program
         // Refit generates the IGithubClient implementation, and every request path is resolved
         // against this base address.
         services.AddRefitClient<IGithubClient>()
-            .ConfigureHttpClient(c => c.BaseAddress = new Uri("https://api.github.com/"));
+            .ConfigureHttpClient(c => c.BaseAddress = new Uri(Environment.GetEnvironmentVariable("GITHUB_API_URL") ?? "https://api.github.com/"));
 
         // Spectre.Console.Cli resolves the command through this collection, so DeleteReposCommand
         // can receive IGithubClient in its constructor.
