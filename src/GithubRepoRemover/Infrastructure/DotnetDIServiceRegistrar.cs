@@ -11,25 +11,25 @@ namespace GithubRepoRemover.Infrastructure
         {
             // The provider is built from the collection as it stands now, so registrations made
             // after Build never reach it.
-            return new DotnetDIServiceResolver(services.BuildServiceProvider());
+            return new DotnetDIServiceResolver(_services.BuildServiceProvider());
         }
 
         public void Register(Type service, Type implementation)
         {
             // Transient registration gives a new instance on every resolve.
-            services.AddTransient(service, implementation);
+            _services.AddTransient(service, implementation);
         }
 
         public void RegisterInstance(Type service, object implementation)
         {
-            services.AddSingleton(service, implementation);
+            _services.AddSingleton(service, implementation);
         }
 
         public void RegisterLazy(Type service, Func<object> factory)
         {
             ArgumentNullException.ThrowIfNull(factory);
             // Also transient, so the factory runs again on each resolve instead of once.
-            services.AddTransient(service, provider => factory());
+            _services.AddTransient(service, provider => factory());
         }
     }
 }
