@@ -23,7 +23,7 @@ namespace GithubRepoRemover.Command
                 // without any API call.
                 if (string.IsNullOrWhiteSpace(Token))
                 {
-                    return ValidationResult.Error($"GitHub personal access token can't be empty");
+                    return ValidationResult.Error("GitHub personal access token can't be empty");
                 }
 
                 return ValidationResult.Success();
@@ -63,7 +63,7 @@ namespace GithubRepoRemover.Command
                 return 0;
             }
 
-            AnsiConsole.WriteLine($"You selected the following repositories:");
+            AnsiConsole.WriteLine("You selected the following repositories:");
             var repositoryTable = new Table();
             repositoryTable.AddColumn("Name");
             var selectedRepos = new List<GithubRepositoryResponse>();
@@ -146,18 +146,15 @@ namespace GithubRepoRemover.Command
                 }
             }
 
-            var ordered = new List<GithubRepositoryResponse>();
             // Sorted by FullName so the selection prompt lists repositories alphabetically.
-            ordered.AddRange(results.OrderBy(x => x.FullName));
-
-            return ordered;
+            return results.OrderBy(x => x.FullName).ToList();
         }
 
         private static async Task<TResult> ExecuteGithubCallWithErrorHandling<TResult>(Func<Task<TResult>> func)
         {
             try
             {
-                return await func()!;
+                return await func();
             }
             catch (ApiException apiException)
             {
